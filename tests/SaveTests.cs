@@ -106,6 +106,7 @@ public class SaveTests
 		Assert.Equal((byte) 0x12, Enc.encByte(0x21));
 		Assert.Equal(1.2345f, Enc.decUFloat(Enc.encUFloat(1.2345f)));
 		Assert.Equal(0f, Enc.encUFloat(-3f));
+		Assert.Equal(1700.5f, new UnitData { HP = 1700.5f }.HP, 0.0256f);
 	}
 
 	[Fact]

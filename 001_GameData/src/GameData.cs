@@ -7,13 +7,17 @@ namespace GameData
 	{
 		/// <summary>
 		/// Stores the value as a fixed-point integer with four decimal places, so 1.5 becomes 15000
-		/// before scrambling. Negative input is clamped to 0.
+		/// before scrambling. Negative input is clamped to 0. A float holds only 24 significant
+		/// bits, so from 2^24 (about 1677.72) up the fixed-point low byte, which scrambling moves to
+		/// the top, is cleared: such values read back to within 0.0256.
 		/// </summary>
 		public static float encUFloat(float val)
 		{
 			if (val <= 0) val = 0;
 
-			return encInt((int) (val * 10000));
+			var fixedPoint = (int) (val * 10000);
+			if (fixedPoint >= 1 << 24) fixedPoint &= ~0xFF;
+			return encInt(fixedPoint);
 		}
 
 		public static float decUFloat(float val)
