@@ -433,7 +433,7 @@ namespace GameData
 
 		public int UniqueID
 		{
-			get { return (short)Enc.decInt(_uniqueID); }
+			get { return Enc.decInt(_uniqueID); }
 			set { _uniqueID = Enc.encInt(value); }
 		}
 
