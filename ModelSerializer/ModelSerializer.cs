@@ -75,29 +75,21 @@ public sealed class ModelSerializer : TypeModel
 			// before any member is set, so the reader has the object on record while it is still
 			// being filled.
 			if(obj==null){GameData.EquipData created=new GameData.EquipData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 code;
-			code=(System.Int32)reader.ReadInt32();
-			obj._code = code;
+			obj._code = reader.ReadInt32();
 			break;
 		case 2:
 			if(obj==null){GameData.EquipData created=new GameData.EquipData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 level;
 			// The varint is narrowed to Int16. A stored value outside -32768..32767 cannot come
 			// back through this path, so widening the type on one side only breaks the round trip.
-			level=(System.Int16)reader.ReadInt16();
-			obj._level = level;
+			obj._level = reader.ReadInt16();
 			break;
 		case 3:
 			if(obj==null){GameData.EquipData created=new GameData.EquipData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 where;
-			where=(System.Int16)reader.ReadInt16();
-			obj._where = where;
+			obj._where = reader.ReadInt16();
 			break;
 		case 4:
 			if(obj==null){GameData.EquipData created=new GameData.EquipData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 uniqueID;
-			uniqueID=(System.Int32)reader.ReadInt32();
-			obj._uniqueID = uniqueID;
+			obj._uniqueID = reader.ReadInt32();
 			break;
 		// Unknown field numbers are skipped, not rejected. A stream written with extra fields
 		// still loads, and the extra data is lost on the next save.
@@ -129,15 +121,11 @@ public sealed class ModelSerializer : TypeModel
 		while((field=reader.ReadFieldHeader())>0)switch(field){
 		case 1:
 			if(obj==null){GameData.SkillData created=new GameData.SkillData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 level;
-			level=(System.Int16)reader.ReadInt16();
-			obj._level = level;
+			obj._level = reader.ReadInt16();
 			break;
 		case 2:
 			if(obj==null){GameData.SkillData created=new GameData.SkillData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 leftCoolDown;
-			leftCoolDown=(System.Int16)reader.ReadInt16();
-			obj._leftCoolDown = leftCoolDown;
+			obj._leftCoolDown = reader.ReadInt16();
 			break;
 		default:
 			if(obj==null){GameData.SkillData created=new GameData.SkillData();ProtoReader.NoteObject(created, reader);obj=created;}
@@ -177,33 +165,23 @@ public sealed class ModelSerializer : TypeModel
 		while((field=reader.ReadFieldHeader())>0)switch(field){
 		case 1:
 			if(obj==null){GameData.SlotData created=new GameData.SlotData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 uniqueID;
-			uniqueID=(System.Int32)reader.ReadInt32();
-			obj._uniqueID = uniqueID;
+			obj._uniqueID = reader.ReadInt32();
 			break;
 		case 2:
 			if(obj==null){GameData.SlotData created=new GameData.SlotData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 code;
-			code=(System.Int32)reader.ReadInt32();
-			obj._code = code;
+			obj._code = reader.ReadInt32();
 			break;
 		case 3:
 			if(obj==null){GameData.SlotData created=new GameData.SlotData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 level;
-			level=(System.Int16)reader.ReadInt16();
-			obj._level = level;
+			obj._level = reader.ReadInt16();
 			break;
 		case 4:
 			if(obj==null){GameData.SlotData created=new GameData.SlotData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 count;
-			count=(System.Int16)reader.ReadInt16();
-			obj._count = count;
+			obj._count = reader.ReadInt16();
 			break;
 		case 5:
 			if(obj==null){GameData.SlotData created=new GameData.SlotData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 owner;
-			owner=(System.Int32)reader.ReadInt32();
-			obj._owner = owner;
+			obj._owner = reader.ReadInt32();
 			break;
 		default:
 			if(obj==null){GameData.SlotData created=new GameData.SlotData();ProtoReader.NoteObject(created, reader);obj=created;}
@@ -344,105 +322,71 @@ public sealed class ModelSerializer : TypeModel
 		while((field=reader.ReadFieldHeader())>0)switch(field){
 		case 1:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 id;
-			id=(System.Int32)reader.ReadInt32();
-			obj._id = id;
+			obj._id = reader.ReadInt32();
 			break;
 		case 2:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 leader;
-			leader=(System.Int32)reader.ReadInt32();
-			obj._leader = leader;
+			obj._leader = reader.ReadInt32();
 			break;
 		case 3:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 code;
-			code=(System.Int32)reader.ReadInt32();
-			obj._code = code;
+			obj._code = reader.ReadInt32();
 			break;
 		case 4:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 level;
-			level=(System.Int32)reader.ReadInt32();
-			obj._level = level;
+			obj._level = reader.ReadInt32();
 			break;
 		case 5:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 skillPoint;
-			skillPoint=(System.Int16)reader.ReadInt16();
-			obj._skillPoint = skillPoint;
+			obj._skillPoint = reader.ReadInt16();
 			break;
 		case 6:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 exp;
-			exp=(System.Int32)reader.ReadInt32();
-			obj._exp = exp;
+			obj._exp = reader.ReadInt32();
 			break;
 		case 7:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Single hp;
-			hp=(System.Single)reader.ReadSingle();
-			obj._hp = hp;
+			obj._hp = reader.ReadSingle();
 			break;
 		case 8:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Single mp;
-			mp=(System.Single)reader.ReadSingle();
-			obj._mp = mp;
+			obj._mp = reader.ReadSingle();
 			break;
 		case 9:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 str;
-			str=(System.Int16)reader.ReadInt16();
-			obj._str = str;
+			obj._str = reader.ReadInt16();
 			break;
 		case 10:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 dex;
-			dex=(System.Int16)reader.ReadInt16();
-			obj._dex = dex;
+			obj._dex = reader.ReadInt16();
 			break;
 		case 11:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 intStat;
-			intStat=(System.Int16)reader.ReadInt16();
-			obj._int = intStat;
+			obj._int = reader.ReadInt16();
 			break;
 		case 12:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 con;
-			con=(System.Int16)reader.ReadInt16();
-			obj._con = con;
+			obj._con = reader.ReadInt16();
 			break;
 		case 13:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 isUnlock;
-			isUnlock=(System.Int16)reader.ReadInt16();
-			obj._isUnlock = isUnlock;
+			obj._isUnlock = reader.ReadInt16();
 			break;
 		case 14:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int16 isJoin;
-			isJoin=(System.Int16)reader.ReadInt16();
-			obj._isJoin = isJoin;
+			obj._isJoin = reader.ReadInt16();
 			break;
 		case 15:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Single leftRivivalTime;
-			leftRivivalTime=(System.Single)reader.ReadSingle();
-			obj._leftRivivalTime = leftRivivalTime;
+			obj._leftRivivalTime = reader.ReadSingle();
 			break;
 		case 16:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 pat;
-			pat=(System.Int32)reader.ReadInt32();
-			obj._pat = pat;
+			obj._pat = reader.ReadInt32();
 			break;
 		case 17:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 patLevel;
-			patLevel=(System.Int32)reader.ReadInt32();
-			obj._patLevel = patLevel;
+			obj._patLevel = reader.ReadInt32();
 			break;
 		// Entries for field 18 are added into the unit's current _equipList if it has one. Entries
 		// already in memory are kept, not cleared.
@@ -514,15 +458,11 @@ public sealed class ModelSerializer : TypeModel
 			break;
 		case 20:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Single stackedCon;
-			stackedCon=(System.Single)reader.ReadSingle();
-			obj._stackedCon = stackedCon;
+			obj._stackedCon = reader.ReadSingle();
 			break;
 		case 21:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Single stackedInt;
-			stackedInt=(System.Single)reader.ReadSingle();
-			obj._stackedInt = stackedInt;
+			obj._stackedInt = reader.ReadSingle();
 			break;
 		default:
 			if(obj==null){GameData.UnitData created=new GameData.UnitData();ProtoReader.NoteObject(created, reader);obj=created;}
@@ -619,21 +559,15 @@ public sealed class ModelSerializer : TypeModel
 			break;
 		case 2:
 			if(obj==null){GameData.PartyData created=new GameData.PartyData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 leader;
-			leader=(System.Int32)reader.ReadInt32();
-			obj._leader = leader;
+			obj._leader = reader.ReadInt32();
 			break;
 		case 3:
 			if(obj==null){GameData.PartyData created=new GameData.PartyData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 townWave;
-			townWave=(System.Int32)reader.ReadInt32();
-			obj._townWave = townWave;
+			obj._townWave = reader.ReadInt32();
 			break;
 		case 4:
 			if(obj==null){GameData.PartyData created=new GameData.PartyData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 restTime;
-			restTime=(System.Int32)reader.ReadInt32();
-			obj._restTime = restTime;
+			obj._restTime = reader.ReadInt32();
 			break;
 		case 5:
 			if(obj==null){GameData.PartyData created=new GameData.PartyData();ProtoReader.NoteObject(created, reader);obj=created;}
@@ -898,15 +832,11 @@ public sealed class ModelSerializer : TypeModel
 			break;
 		case 4:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 gold;
-			gold=(System.Int32)reader.ReadInt32();
-			obj._gold = gold;
+			obj._gold = reader.ReadInt32();
 			break;
 		case 5:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 restTime;
-			restTime=(System.Int32)reader.ReadInt32();
-			obj._restTime = restTime;
+			obj._restTime = reader.ReadInt32();
 			break;
 		case 6:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
@@ -1010,27 +940,19 @@ public sealed class ModelSerializer : TypeModel
 			break;
 		case 10:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 maxLeaderLevel;
-			maxLeaderLevel=(System.Int32)reader.ReadInt32();
-			obj._maxLeaderLevel = maxLeaderLevel;
+			obj._maxLeaderLevel = reader.ReadInt32();
 			break;
 		case 11:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 autoIncreaseID;
-			autoIncreaseID=(System.Int32)reader.ReadInt32();
-			obj.AutoIncreaseID = autoIncreaseID;
+			obj.AutoIncreaseID = reader.ReadInt32();
 			break;
 		case 12:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int64 collectCoinCount;
-			collectCoinCount=(System.Int64)reader.ReadInt64();
-			obj.collectCoinCount = collectCoinCount;
+			obj.collectCoinCount = reader.ReadInt64();
 			break;
 		case 13:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
-			System.Int32 diamond;
-			diamond=(System.Int32)reader.ReadInt32();
-			obj._diamond = diamond;
+			obj._diamond = reader.ReadInt32();
 			break;
 		default:
 			if(obj==null){GameData.SaveData created=new GameData.SaveData();ProtoReader.NoteObject(created, reader);obj=created;}
