@@ -41,23 +41,19 @@ public sealed class ModelSerializer : TypeModel
 		// Only the exact type is accepted. A derived instance is rejected here instead of being
 		// written with its extra members silently dropped.
 		if(obj.GetType()!=typeof(GameData.EquipData)){ThrowUnexpectedSubtype(typeof(GameData.EquipData), obj.GetType());}
-		System.Int32 code = default(System.Int32);
-		code=(System.Int32)obj._code;
+		System.Int32 code = obj._code;
 		// Field 1 as a varint has the one-byte tag (1 << 3) | 0 = 0x08. A negative Int32 here is
 		// sign-extended and takes ten bytes on the wire.
 		if(code!=default(System.Int32)){ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(code, writer);}
-		System.Int16 level = default(System.Int16);
-		level=(System.Int16)obj._level;
+		System.Int16 level = obj._level;
 		// Int16 members are still written as ordinary varints. Only the C# type narrows them.
 		if(level!=default(System.Int16)){ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(level, writer);}
-		System.Int16 where = default(System.Int16);
-		where=(System.Int16)obj._where;
+		System.Int16 where = obj._where;
 		if(where!=default(System.Int16)){ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(where, writer);}
-		System.Int32 uniqueID = default(System.Int32);
-		uniqueID=(System.Int32)obj._uniqueID;
+		System.Int32 uniqueID = obj._uniqueID;
 		if(uniqueID!=default(System.Int32)){ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(uniqueID, writer);}
 	}
@@ -106,12 +102,10 @@ public sealed class ModelSerializer : TypeModel
 	private static void Write(GameData.SkillData obj, ProtoBuf.ProtoWriter writer)
 	{
 		if(obj.GetType()!=typeof(GameData.SkillData)){ThrowUnexpectedSubtype(typeof(GameData.SkillData), obj.GetType());}
-		System.Int16 level = default(System.Int16);
-		level=(System.Int16)obj._level;
+		System.Int16 level = obj._level;
 		if(level!=default(System.Int16)){ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(level, writer);}
-		System.Int16 leftCoolDown = default(System.Int16);
-		leftCoolDown=(System.Int16)obj._leftCoolDown;
+		System.Int16 leftCoolDown = obj._leftCoolDown;
 		if(leftCoolDown!=default(System.Int16)){ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(leftCoolDown, writer);}
 	}
@@ -138,24 +132,19 @@ public sealed class ModelSerializer : TypeModel
 	private static void Write(GameData.SlotData obj, ProtoBuf.ProtoWriter writer)
 	{
 		if(obj.GetType()!=typeof(GameData.SlotData)){ThrowUnexpectedSubtype(typeof(GameData.SlotData), obj.GetType());}
-		System.Int32 uniqueID = default(System.Int32);
-		uniqueID=(System.Int32)obj._uniqueID;
+		System.Int32 uniqueID = obj._uniqueID;
 		if(uniqueID!=default(System.Int32)){ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(uniqueID, writer);}
-		System.Int32 code = default(System.Int32);
-		code=(System.Int32)obj._code;
+		System.Int32 code = obj._code;
 		if(code!=default(System.Int32)){ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(code, writer);}
-		System.Int16 level = default(System.Int16);
-		level=(System.Int16)obj._level;
+		System.Int16 level = obj._level;
 		if(level!=default(System.Int16)){ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(level, writer);}
-		System.Int16 count = default(System.Int16);
-		count=(System.Int16)obj._count;
+		System.Int16 count = obj._count;
 		if(count!=default(System.Int16)){ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(count, writer);}
-		System.Int32 owner = default(System.Int32);
-		owner=(System.Int32)obj._owner;
+		System.Int32 owner = obj._owner;
 		if(owner!=default(System.Int32)){ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(owner, writer);}
 	}
@@ -198,75 +187,58 @@ public sealed class ModelSerializer : TypeModel
 	private static void Write(GameData.UnitData obj, ProtoBuf.ProtoWriter writer)
 	{
 		if(obj.GetType()!=typeof(GameData.UnitData)){ThrowUnexpectedSubtype(typeof(GameData.UnitData), obj.GetType());}
-		System.Int32 id = default(System.Int32);
-		id=(System.Int32)obj._id;
+		System.Int32 id = obj._id;
 		if(id!=default(System.Int32)){ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(id, writer);}
-		System.Int32 leader = default(System.Int32);
-		leader=(System.Int32)obj._leader;
+		System.Int32 leader = obj._leader;
 		if(leader!=default(System.Int32)){ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(leader, writer);}
-		System.Int32 code = default(System.Int32);
-		code=(System.Int32)obj._code;
+		System.Int32 code = obj._code;
 		if(code!=default(System.Int32)){ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(code, writer);}
-		System.Int32 level = default(System.Int32);
-		level=(System.Int32)obj._level;
+		System.Int32 level = obj._level;
 		if(level!=default(System.Int32)){ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(level, writer);}
-		System.Int16 skillPoint = default(System.Int16);
-		skillPoint=(System.Int16)obj._skillPoint;
+		System.Int16 skillPoint = obj._skillPoint;
 		if(skillPoint!=default(System.Int16)){ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(skillPoint, writer);}
-		System.Int32 exp = default(System.Int32);
-		exp=(System.Int32)obj._exp;
+		System.Int32 exp = obj._exp;
 		if(exp!=default(System.Int32)){ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(exp, writer);}
-		System.Single hp = default(System.Single);
-		hp=(System.Single)obj._hp;
+		System.Single hp = obj._hp;
 		// The float zero check treats -0.0 as zero, so it is not written and reads back as the
 		// constructor's value. NaN compares unequal to zero and is always written. Fixed32 costs a
 		// fixed four bytes, for example tag 0x3D for field 7 followed by the little-endian float.
 		if(hp!=default(System.Single)){ProtoWriter.WriteFieldHeader(7, WireType.Fixed32, writer);
 		ProtoWriter.WriteSingle(hp, writer);}
-		System.Single mp = default(System.Single);
-		mp=(System.Single)obj._mp;
+		System.Single mp = obj._mp;
 		if(mp!=default(System.Single)){ProtoWriter.WriteFieldHeader(8, WireType.Fixed32, writer);
 		ProtoWriter.WriteSingle(mp, writer);}
-		System.Int16 str = default(System.Int16);
-		str=(System.Int16)obj._str;
+		System.Int16 str = obj._str;
 		if(str!=default(System.Int16)){ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(str, writer);}
-		System.Int16 dex = default(System.Int16);
-		dex=(System.Int16)obj._dex;
+		System.Int16 dex = obj._dex;
 		if(dex!=default(System.Int16)){ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(dex, writer);}
-		System.Int16 intStat = default(System.Int16);
-		intStat=(System.Int16)obj._int;
+		System.Int16 intStat = obj._int;
 		if(intStat!=default(System.Int16)){ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(intStat, writer);}
-		System.Int16 con = default(System.Int16);
-		con=(System.Int16)obj._con;
+		System.Int16 con = obj._con;
 		if(con!=default(System.Int16)){ProtoWriter.WriteFieldHeader(12, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(con, writer);}
-		System.Int16 isUnlock = default(System.Int16);
-		isUnlock=(System.Int16)obj._isUnlock;
+		System.Int16 isUnlock = obj._isUnlock;
 		if(isUnlock!=default(System.Int16)){ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(isUnlock, writer);}
-		System.Int16 isJoin = default(System.Int16);
-		isJoin=(System.Int16)obj._isJoin;
+		System.Int16 isJoin = obj._isJoin;
 		if(isJoin!=default(System.Int16)){ProtoWriter.WriteFieldHeader(14, WireType.Variant, writer);
 		ProtoWriter.WriteInt16(isJoin, writer);}
-		System.Single leftRivivalTime = default(System.Single);
-		leftRivivalTime=(System.Single)obj._leftRivivalTime;
+		System.Single leftRivivalTime = obj._leftRivivalTime;
 		if(leftRivivalTime!=default(System.Single)){ProtoWriter.WriteFieldHeader(15, WireType.Fixed32, writer);
 		ProtoWriter.WriteSingle(leftRivivalTime, writer);}
-		System.Int32 pat = default(System.Int32);
-		pat=(System.Int32)obj._pat;
+		System.Int32 pat = obj._pat;
 		if(pat!=default(System.Int32)){ProtoWriter.WriteFieldHeader(16, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(pat, writer);}
-		System.Int32 patLevel = default(System.Int32);
-		patLevel=(System.Int32)obj._patLevel;
+		System.Int32 patLevel = obj._patLevel;
 		if(patLevel!=default(System.Int32)){ProtoWriter.WriteFieldHeader(17, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(patLevel, writer);}
 		{
@@ -307,12 +279,10 @@ public sealed class ModelSerializer : TypeModel
 					}
 				}
 		}
-		System.Single stackedCon = default(System.Single);
-		stackedCon=(System.Single)obj._stackedCon;
+		System.Single stackedCon = obj._stackedCon;
 		if(stackedCon!=default(System.Single)){ProtoWriter.WriteFieldHeader(20, WireType.Fixed32, writer);
 		ProtoWriter.WriteSingle(stackedCon, writer);}
-		System.Single stackedInt = default(System.Single);
-		stackedInt=(System.Single)obj._stackedInt;
+		System.Single stackedInt = obj._stackedInt;
 		if(stackedInt!=default(System.Single)){ProtoWriter.WriteFieldHeader(21, WireType.Fixed32, writer);
 		ProtoWriter.WriteSingle(stackedInt, writer);}
 	}
@@ -492,16 +462,13 @@ public sealed class ModelSerializer : TypeModel
 					}
 				}
 		}
-		System.Int32 leader = default(System.Int32);
-		leader=(System.Int32)obj._leader;
+		System.Int32 leader = obj._leader;
 		if(leader!=default(System.Int32)){ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(leader, writer);}
-		System.Int32 townWave = default(System.Int32);
-		townWave=(System.Int32)obj._townWave;
+		System.Int32 townWave = obj._townWave;
 		if(townWave!=default(System.Int32)){ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(townWave, writer);}
-		System.Int32 restTime = default(System.Int32);
-		restTime=(System.Int32)obj._restTime;
+		System.Int32 restTime = obj._restTime;
 		if(restTime!=default(System.Int32)){ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(restTime, writer);}
 		{
@@ -657,13 +624,11 @@ public sealed class ModelSerializer : TypeModel
 					}
 				}
 		}
-		System.Int32 gold = default(System.Int32);
-		gold=(System.Int32)obj._gold;
+		System.Int32 gold = obj._gold;
 		// Example: gold 300 is written as 0x20 (field 4, varint), then 0xAC 0x02.
 		if(gold!=default(System.Int32)){ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(gold, writer);}
-		System.Int32 restTime = default(System.Int32);
-		restTime=(System.Int32)obj._restTime;
+		System.Int32 restTime = obj._restTime;
 		if(restTime!=default(System.Int32)){ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(restTime, writer);}
 		{
@@ -697,8 +662,7 @@ public sealed class ModelSerializer : TypeModel
 				}
 		}
 		{
-				GameData.UnitData tower = default(GameData.UnitData);
-				tower=(GameData.UnitData)obj._tower;
+				GameData.UnitData tower = obj._tower;
 				// A null tower writes nothing, so on read the existing _tower is left untouched.
 				if(tower != null)				
 				{
@@ -723,22 +687,18 @@ public sealed class ModelSerializer : TypeModel
 					}
 				}
 		}
-		System.Int32 maxLeaderLevel = default(System.Int32);
-		maxLeaderLevel=(System.Int32)obj._maxLeaderLevel;
+		System.Int32 maxLeaderLevel = obj._maxLeaderLevel;
 		if(maxLeaderLevel!=default(System.Int32)){ProtoWriter.WriteFieldHeader(10, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(maxLeaderLevel, writer);}
-		System.Int32 autoIncreaseID = default(System.Int32);
-		autoIncreaseID=(System.Int32)obj.AutoIncreaseID;
+		System.Int32 autoIncreaseID = obj.AutoIncreaseID;
 		if(autoIncreaseID!=default(System.Int32)){ProtoWriter.WriteFieldHeader(11, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(autoIncreaseID, writer);}
-		System.Int64 collectCoinCount = default(System.Int64);
-		collectCoinCount=(System.Int64)obj.collectCoinCount;
+		System.Int64 collectCoinCount = obj.collectCoinCount;
 		// collectCoinCount is the only Int64 on the wire. Reading it into an Int32 member would
 		// need a matching change on both sides.
 		if(collectCoinCount!=default(System.Int64)){ProtoWriter.WriteFieldHeader(12, WireType.Variant, writer);
 		ProtoWriter.WriteInt64(collectCoinCount, writer);}
-		System.Int32 diamond = default(System.Int32);
-		diamond=(System.Int32)obj._diamond;
+		System.Int32 diamond = obj._diamond;
 		if(diamond!=default(System.Int32)){ProtoWriter.WriteFieldHeader(13, WireType.Variant, writer);
 		ProtoWriter.WriteInt32(diamond, writer);}
 	}
